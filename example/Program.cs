@@ -44,6 +44,13 @@ public static class Program
         return child;
     }
 
+    //A click flips the toggle, then its event runs
+    public static void Click_DangerToggle()
+    {
+        PersonsManager.instance.dangerToggler.isOn = !PersonsManager.instance.dangerToggler.isOn;
+        SortingManager.instance.Event_Toggled_DangerMode();
+    }
+
     public static void Main()
     {
         Load_Scene();
@@ -66,10 +73,7 @@ public static class Program
                     case "set" when field != null: field.text = words.Length > 3 ? words[3] : ""; break;
                     case "sort1": SortingManager.instance.SortBy_First(); break;
                     case "sort2": SortingManager.instance.SortBy_Second(); break;
-                    case "danger": //A click flips the toggle, then its event runs
-                        persons.dangerToggler.isOn = !persons.dangerToggler.isOn;
-                        SortingManager.instance.Event_Toggled_DangerMode();
-                        break;
+                    case "danger": Click_DangerToggle(); break;
                     case "kill" when peep != null:
                         if (peep.killButtonObject.activeSelf) {
                             peep.Kill_Peep();
