@@ -28,9 +28,8 @@ public class SortingManager : MonoBehaviour
         if (PersonsManager.instance && PersonsManager.instance.newPersonParent != null) //Sort by 1st score
         {
             PeepObj[] list = PersonsManager.instance.newPersonParent.GetComponentsInChildren<PeepObj>();
-            // int.Parse throws on empty or non-numeric text, so one row with a blank first score
-            // stops the whole sort and leaves all rows unchanged.
-            var sortedList = list.OrderByDescending(x => int.Parse(x.score1.text)).ToList(); //Orders the entries by their 1st score, highest first
+            // A blank or non-numeric first score counts as 0, so a new row doesn't stop the sort.
+            var sortedList = list.OrderByDescending(x => int.TryParse(x.score1.text, out int score) ? score : 0).ToList(); //Orders the entries by their 1st score, highest first
 
             string[] names = new string[sortedList.Count];
             string[] score1s = new string[sortedList.Count];
@@ -66,8 +65,8 @@ public class SortingManager : MonoBehaviour
         if (PersonsManager.instance && PersonsManager.instance.newPersonParent != null) //Sort by 2st score
         {
             PeepObj[] list = PersonsManager.instance.newPersonParent.GetComponentsInChildren<PeepObj>();
-            // Throws the same way when any second score is blank or not a whole number.
-            var sortedList = list.OrderByDescending(x => int.Parse(x.score2.text)).ToList(); 
+            // A blank or non-numeric second score counts as 0 the same way.
+            var sortedList = list.OrderByDescending(x => int.TryParse(x.score2.text, out int score) ? score : 0).ToList(); 
 
             string[] names = new string[sortedList.Count];
             string[] score1s = new string[sortedList.Count];

@@ -79,15 +79,19 @@ public class ScoreboardTests : System.IDisposable
     }
 
     [Fact]
-    public void A_blank_or_non_numeric_score_stops_the_sort_and_every_row_keeps_its_texts()
+    public void A_blank_or_non_numeric_score_sorts_as_0_and_closing_a_row_still_sorts_and_shrinks()
     {
         Add_Peeps();
         Rows()[2].score1.text = "";
         Rows()[3].score2.text = "x";
-        string[] before = Texts();
-        Assert.Throws<System.FormatException>(() => SortingManager.instance.SortBy_First());
-        Assert.Throws<System.FormatException>(() => SortingManager.instance.SortBy_Second());
-        Assert.Equal(before, Texts());
+        SortingManager.instance.SortBy_First();
+        Assert.Equal(new[] { "Bob 8 1 9", "Ann 5 4 9", "Di 2 x 6", "Cy  7 12" }, Texts());
+        SortingManager.instance.SortBy_Second();
+        Assert.Equal(new[] { "Cy  7 12", "Ann 5 4 9", "Bob 8 1 9", "Di 2 x 6" }, Texts());
+        Program.Click_DangerToggle();
+        Rows()[1].Kill_Peep();
+        Assert.Equal(new[] { "Bob 8 1 9", "Di 2 x 6", "Cy  7 12" }, Texts());
+        Assert.Equal(150, persons.resizer.sizeDelta.y);
     }
 
     [Fact]
